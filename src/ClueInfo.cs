@@ -1,0 +1,11 @@
+namespace CyveRo
+{
+    /// <summary>
+    /// Pista de una escena
+    /// </summary>
+    public class ClueInfo
+    {
+        public string Title;
+        public string Description;
+    }
+}
