@@ -41,7 +41,8 @@ namespace CyveRo.Example
             Make("Main Camera").AddComponent<Camera>();
             Make("EventSystem").AddComponent<EventSystem>();
             Make("TextsManager").AddComponent<TextsManager>().file = Resources.Load<TextAsset>("Texts");
-            Make("AmbientMusic").AddComponent<AmbientMusicManager>();
+            // The music's AudioSource is off until the scene's clip is played.
+            Make("AmbientMusic").AddComponent<AmbientMusicManager>().GetComponent<AudioSource>().enabled = false;
             Make("MenuCanvas").AddComponent<MenuCanvas>().AmbientClip = new AudioClip { name = scene + "_music" };
         }
 

@@ -28,9 +28,12 @@ namespace CyveRo.Tests
 
         protected static void Run(params string[] commands) => Host.Run(commands);
 
+        /// <summary>
+        /// Clicks through the dialogue shown, ten lines at most.
+        /// </summary>
         protected static void EndDialogue()
         {
-            while (Shown("DialoguePanel")) Run("click ButtonNext");
+            for (int line = 0; line < 10 && Shown("DialoguePanel"); line++) Run("click ButtonNext");
         }
 
         protected static string Scene => SceneManager.GetActiveScene().name;

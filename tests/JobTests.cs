@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
 
 namespace CyveRo.Tests
@@ -32,7 +33,9 @@ namespace CyveRo.Tests
             Assert.Equal("Guion, arte y programación: el equipo del proyecto.", TextOf("CreditsText"));
             Assert.True(Shown("Background_Empty"));
             Assert.False(Shown("Background"));
-            Run("click ButtonBack", "click ButtonAbout");
+            Run("click ButtonBack");
+            Assert.False(Shown("Panel2"));
+            Run("click ButtonAbout");
             Assert.Equal("Un juego educativo de aventuras por el Madrid de principios del siglo XX.", TextOf("AboutText"));
             Run("click ButtonBack", "click ButtonStart", "wait 0.5");
             Assert.InRange(PositionOf("Characters").x, -6f, -4f);
@@ -79,10 +82,13 @@ namespace CyveRo.Tests
             Start("ILE");
             EndDialogue();
             Run("click ButtonShowPuzzle");
+            Assert.False(Shown("ButtonShowPuzzle"));
             Assert.Equal("Toca a los estudiantes que llevan libros y pulsa <quad class=\"btn_check\"/>.", TextOf("PuzzleDescription"));
             Run("click ButtonCheck");
             Assert.False(Shown("PuzzlePanel"));
+            Assert.False(Shown("ButtonShowPuzzle"));
             Assert.Equal("No es correcto. Cierra el puzzle si quieres una pista.", TextOf("DialogueText"));
+            Assert.False(GameObject.Find("Character2").GetComponent<Image>().enabled);
             Run("click ButtonNext", "click ButtonShowPuzzle", "click estudiante1", "touch estudiante3", "click ButtonCheck");
             Assert.False(Shown("DialoguePanel"));
             Run("wait 1");
@@ -132,8 +138,9 @@ namespace CyveRo.Tests
         {
             Start("SanVicente", 1);
             EndDialogue();
-            Run("click ButtonShowPuzzle", "click nino1");
+            Run("click ButtonShowPuzzle", "click nino2", "click nino1");
             Assert.Equal("nino1_on", SpriteOf("nino1"));
+            Assert.Equal("nino2", SpriteOf("nino2"));
             Run("click hueco1", "click nino3", "click hueco2", "click nino2", "click hueco3");
             Assert.False(Shown("nino1"));
             Assert.Equal("nino1", SpriteOf("hueco1"));
@@ -142,15 +149,15 @@ namespace CyveRo.Tests
         }
 
         [Fact]
-        public void SenoritasMarksEachBowlGreenYellowOrRed()
+        public void SenoritasMarksRightBowlsGreenAndThoseOfAnotherBowlYellow()
         {
             Start("Senoritas", 2);
             EndDialogue();
-            Run("click ButtonShowPuzzle", "click harina", "click cuenco1", "click azucar", "click cuenco2", "click leche", "click cuenco3");
+            Run("click ButtonShowPuzzle", "click harina", "click cuenco1", "click azucar", "click cuenco2", "click huevo", "click cuenco3");
             Assert.False(Shown("harina"));
             Assert.Equal("sel_azucar", SpriteOf("cuenco2"));
             Run("click ButtonCheck");
-            Assert.Equal(new[] { "verde", "amarillo", "rojo" }, new[] { "marca1", "marca2", "marca3" }.Select(SpriteOf));
+            Assert.Equal(new[] { "verde", "amarillo", "amarillo" }, new[] { "marca1", "marca2", "marca3" }.Select(SpriteOf));
             Assert.Equal("La receta no es así. ¿Quieres una pista?", TextOf("DialogueText"));
         }
 
@@ -164,15 +171,22 @@ namespace CyveRo.Tests
             Run("click ButtonShowPuzzle", "click papeles-mesa", "touch nota-ventana");
             Assert.True(Shown("papeles-mesa-ampliado"));
             Assert.True(Shown("nota-ventana-ampliada"));
-            Run("click papeles-mesa-ampliado", "click ventana");
+            Run("click papeles-mesa-ampliado", "touch nota-ventana-ampliada");
             Assert.False(Shown("papeles-mesa-ampliado"));
+            Assert.False(Shown("nota-ventana-ampliada"));
+            // The mouse and a finger each open and close the window.
+            Run("click ventana");
             Assert.True(Shown("viento"));
             Assert.True(Shown("papeles-suelo"));
             Assert.False(Shown("ventana"));
-            Run("click ventana-abierta");
+            Run("touch ventana-abierta");
             Assert.True(Shown("ventana"));
             Assert.False(Shown("reloj-suelo"));
             Assert.False(Shown("viento"));
+            Run("touch ventana");
+            Assert.True(Shown("ventana-abierta"));
+            Run("click reloj-suelo");
+            Assert.True(Shown("papeles-mesa"));
         }
 
         [Fact]
@@ -187,10 +201,16 @@ namespace CyveRo.Tests
             Assert.False(end.ExitButton.interactable);
             Run("wait 16");
             Assert.True(end.ExitButton.interactable);
+            Assert.Equal(1f, end.ExitButton.image.color.a, 3);
             Assert.Equal(0.8f, end.FaderImage.color.a, 3);
             Run("wait 2");
             Assert.Equal("Gracias por jugar.", TextOf("CreditsText"));
-            Run("wait 12");
+            Assert.Equal(1f, end.CreditsText.color.a, 3);
+            // Each credit fades out before the next one replaces it.
+            Run("wait 10");
+            Assert.Equal("Gracias por jugar.", TextOf("CreditsText"));
+            Assert.InRange(end.CreditsText.color.a, 0.1f, 0.9f);
+            Run("wait 2");
             Assert.Equal("Guion y arte: el equipo del proyecto.", TextOf("CreditsText"));
             Run("wait 12");
             Assert.Equal("Programación: el equipo del proyecto.", TextOf("CreditsText"));
@@ -204,6 +224,7 @@ namespace CyveRo.Tests
             Start("Map");
             AudioSource music = Find<AmbientMusicManager>().GetComponent<AudioSource>();
             Assert.Equal("Map_music", music.clip.name);
+            Assert.True(music.enabled);
             Assert.True(music.isPlaying);
             Assert.InRange(music.volume, 0.01f, 0.1f);
             Run("wait 1");

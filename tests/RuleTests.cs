@@ -57,27 +57,38 @@ namespace CyveRo.Tests
         [Fact]
         public void EnterIsOfferedOnlyOnTheCurrentPlaceWithAScene()
         {
-            Start("Map", 0);
+            Start("Map", 1);
+            Run("click Lugar1");
+            Assert.True(Shown("EnterButton"));
             Run("click Lugar0");
             Assert.Equal("Museo Pedagógico", TextOf("PlaceName"));
             Assert.False(Shown("EnterButton"));
-            Run("click Lugar1");
+            Run("click Lugar1", "click Lugar3");
             Assert.False(Shown("EnterButton"));
         }
 
-        [Fact]
-        public void IncorrectAndExitDialoguesOfferTheClueOnlyUntilItIsUsed()
+        [Theory]
+        [InlineData(false, "No es correcto. Cierra el puzzle si quieres una pista.", "Te vas sin resolverlo. Recuerda que tienes una pista.")]
+        [InlineData(true, "No es correcto. Inténtalo otra vez.", "Te vas sin resolverlo. Vuelve cuando quieras.")]
+        public void IncorrectAndExitDialoguesOfferTheClueOnlyUntilItIsUsed(bool clueUsed, string incorrect, string exit)
         {
             Start("ILE");
             EndDialogue();
+            if (clueUsed)
+            {
+                Run("click ButtonShowPuzzle", "click estudiante1", "click ButtonClosePuzzle", "click ButtonClue");
+                Assert.Equal("estudiante1", SpriteOf("estudiante1"));
+                EndDialogue();
+            }
             Run("click ButtonShowPuzzle", "click estudiante2", "click ButtonCheck");
-            Assert.Equal("No es correcto. Cierra el puzzle si quieres una pista.", TextOf("DialogueText"));
+            Assert.Equal(incorrect, TextOf("DialogueText"));
             Assert.Equal("estudiante2", SpriteOf("estudiante2"));
-            Run("click ButtonNext", "click ButtonShowPuzzle", "click ButtonClosePuzzle", "click ButtonClue", "click ButtonNext", "click ButtonShowPuzzle", "click ButtonCheck");
-            Assert.Equal("No es correcto. Inténtalo otra vez.", TextOf("DialogueText"));
-            Run("click ButtonNext");
+            EndDialogue();
+            Run("click ButtonShowPuzzle", "click estudiante3");
+            // A scene's exit event shows any dialogue index past the clue's.
             Find<Puzzle>().ShowDialogue(3);
-            Assert.Equal("Te vas sin resolverlo. Vuelve cuando quieras.", TextOf("DialogueText"));
+            Assert.Equal(exit, TextOf("DialogueText"));
+            Assert.Equal("estudiante3", SpriteOf("estudiante3"));
             Run("click ButtonNext", "wait 1.1");
             Assert.Equal("Map", Scene);
         }
@@ -110,29 +121,38 @@ namespace CyveRo.Tests
         }
 
         [Fact]
-        public void SanVicenteSlotGivesItsKidBackWhenEmptiedOrRefilled()
+        public void SanVicenteFailsOnEmptyOrEmptiedSlotsAndGivesKidsBack()
         {
             Start("SanVicente", 1);
             EndDialogue();
-            Run("click ButtonShowPuzzle", "click nino1", "click hueco1", "click hueco1");
+            Run("click ButtonShowPuzzle", "click nino1", "click hueco1", "click ButtonCheck");
+            Assert.Equal("Así no salimos bien. ¿Quieres una pista?", TextOf("DialogueText"));
+            EndDialogue();
+            Run("click ButtonShowPuzzle", "click nino3", "click hueco2", "click nino2", "click hueco3", "click hueco1");
             Assert.True(Shown("nino1"));
             Assert.False(GameObject.Find("hueco1").GetComponent<SpriteRenderer>().enabled);
-            Run("click nino2", "click hueco1", "click nino3", "click hueco1");
-            Assert.True(Shown("nino2"));
-            Assert.Equal("nino3", SpriteOf("hueco1"));
             Run("click ButtonCheck");
             Assert.Equal("Así no salimos bien. ¿Quieres una pista?", TextOf("DialogueText"));
+            EndDialogue();
+            Run("click ButtonShowPuzzle", "click nino1", "click hueco2");
+            Assert.True(Shown("nino3"));
+            Run("click nino3", "click hueco1");
+            Assert.True(GameObject.Find("hueco1").GetComponent<SpriteRenderer>().enabled);
         }
 
         [Fact]
-        public void SenoritasBowlGivesItsIngredientBackWhenEmptiedOrRefilled()
+        public void SenoritasMarksWrongBowlsRedAndGivesIngredientsBack()
         {
             Start("Senoritas", 2);
             EndDialogue();
             Run("click ButtonShowPuzzle", "click harina", "click cuenco1", "click leche", "click cuenco2", "click cuenco2");
             Assert.True(Shown("leche"));
             Assert.Equal("none", SpriteOf("cuenco2"));
-            Run("click huevo", "click cuenco2", "click sal", "click cuenco3", "click azucar", "click cuenco3");
+            Run("click huevo", "click cuenco2", "click sal", "click cuenco3", "click ButtonCheck");
+            Assert.Equal(new[] { "verde", "verde", "rojo" }, new[] { "marca1", "marca2", "marca3" }.Select(SpriteOf));
+            Assert.Equal("La receta no es así. ¿Quieres una pista?", TextOf("DialogueText"));
+            EndDialogue();
+            Run("click ButtonShowPuzzle", "click azucar", "click cuenco3");
             Assert.True(Shown("sal"));
             Run("click ButtonCheck", "wait 1");
             Assert.Equal(new[] { "verde", "verde", "verde" }, new[] { "marca1", "marca2", "marca3" }.Select(SpriteOf));
