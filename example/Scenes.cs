@@ -112,14 +112,15 @@ namespace CyveRo.Example
             cossio.WindSound = Hidden(Make("viento", room));
             cossio.WindSound.AddComponent<AudioSource>();
 
-            puzzle.Info.Objects = Enumerable.Range(1, 4).Select(i => new EstudiantesPuzzle.EstudiantesObjectInfo
-            {
-                Object = Thing("estudiante" + i, room, 3 * i - 6, -3, "TouchObject").gameObject,
-                OffSprite = Art("estudiante" + i),
-                OnSprite = Art("estudiante" + i + "_on"),
-                IsTarget = i % 2 == 1
-            }).ToList();
-            puzzle.Info.Objects.ForEach(o => o.Object.GetComponent<SpriteRenderer>().sprite = o.OffSprite);
+            // estudiante1 and estudiante3 are the targets.
+            puzzle.Info.Objects = Enumerable.Range(1, 4).Select(i => Thing("estudiante" + i, room, 3 * i - 6, -3, "TouchObject"))
+                .Select((student, i) => new EstudiantesPuzzle.EstudiantesObjectInfo
+                {
+                    Object = student.gameObject,
+                    OffSprite = student.sprite,
+                    OnSprite = Art(student.name + "_on"),
+                    IsTarget = i % 2 == 0
+                }).ToList();
             puzzle.Info.PostObjects = new List<GameObject> { Hidden(Thing("aula-abierta", room, 6, 0).gameObject) };
         }
 
@@ -127,13 +128,9 @@ namespace CyveRo.Example
         {
             SanVicentePuzzle puzzle = PuzzleScene<SanVicentePuzzle>("SanVicente", "SanVicente", 2);
             GameObject photo = Make("Photo");
-            puzzle.Info.Kids = Enumerable.Range(1, 3).Select(i => new SanVicentePuzzle.SanVicenteObject
-            {
-                Object = Thing("nino" + i, photo, 3 * i - 6, -3, "TouchObject").gameObject,
-                OffSprite = Art("nino" + i),
-                OnSprite = Art("nino" + i + "_on")
-            }).ToList();
-            puzzle.Info.Kids.ForEach(k => k.Object.GetComponent<SpriteRenderer>().sprite = k.OffSprite);
+            puzzle.Info.Kids = Enumerable.Range(1, 3).Select(i => Thing("nino" + i, photo, 3 * i - 6, -3, "TouchObject"))
+                .Select(kid => new SanVicentePuzzle.SanVicenteObject { Object = kid.gameObject, OffSprite = kid.sprite, OnSprite = Art(kid.name + "_on") })
+                .ToList();
             puzzle.Info.Correction = Enumerable.Range(1, 3).Select(i => Thing("hueco" + i, photo, 3 * i - 6, 3, "TouchObject")).ToList();
             puzzle.Info.Correction.ForEach(slot => slot.sprite = null);
             puzzle.Info.Possibilities = puzzle.Info.Correction.Select(slot => slot.gameObject).ToList();
