@@ -39,7 +39,8 @@ namespace UnityEngine
 
         public static void Run(float seconds)
         {
-            for (int i = 0; i < Math.Round(seconds / Time.deltaTime); i++) RunFrame();
+            int frames = (int)Math.Round(seconds / Time.deltaTime);
+            for (int i = 0; i < frames; i++) RunFrame();
         }
 
         public static void RunFrame()
