@@ -72,8 +72,8 @@ namespace UnityEngine
             string name = pendingScene;
             pendingScene = null;
             if (!scenes.ContainsKey(name)) throw new InvalidOperationException("No scene registered as " + name);
+            // Coroutines of the destroyed objects end at their next step.
             foreach (GameObject root in roots.Where(r => !r.kept).ToList()) Destroy(root);
-            coroutines.RemoveAll(c => !c.owner);
             activeScene = name;
             scenes[name]();
         }
