@@ -252,13 +252,14 @@ namespace CyveRo.Example
 
         /// <summary>
         /// DialoguePanel: images 1 to 4 are the portraits and 6 the name plate; text 0 is the line
-        /// and text 1 the name; button 0 goes back and button 1 forward.
+        /// and text 1 the name; button 0 goes back and button 1 forward. The panel starts shown, as
+        /// Awake looks up its children and each of these scenes opens with a dialogue.
         /// </summary>
         static void DialogueCanvas()
         {
             GameObject canvas = Make("DialogueCanvas");
             canvas.AddComponent<DialogueCanvas>();
-            GameObject panel = Hidden(Picture("DialoguePanel", canvas, "dialogue_panel").gameObject);
+            GameObject panel = Picture("DialoguePanel", canvas, "dialogue_panel").gameObject;
             for (int i = 1; i <= 4; i++) Picture("Character" + i, panel, null).transform.localPosition = new Vector3(4 * i - 10, 0, 0);
             Label("DialogueText", Picture("TextBox", panel, "text_box").gameObject);
             Label("NameText", Picture("NamePlate", panel, "name_plate").gameObject);

@@ -67,18 +67,18 @@ namespace CyveRo
 
             // Indices follow hierarchy order and include the panel's own Image if it has one. Slot
             // 1 receives the sprite loaded from Resources/Clues/<scene>_Clue.
-            Image[] images = ClueMaxPanel.GetComponentsInChildren<Image>();
+            Image[] images = ClueMaxPanel.GetComponentsInChildren<Image>(true);
             //Cargo la imagen de la pista
             images[1].sprite = Resources.Load<Sprite>("Clues/" + SceneManager.GetActiveScene().name + "_Clue");
 
-            Text[] texts = ClueMaxPanel.GetComponentsInChildren<Text>();
+            Text[] texts = ClueMaxPanel.GetComponentsInChildren<Text>(true);
             //Cambio el título y descripción de la pista aumentada
             texts[0].text = info.Title;
             texts[1].text = info.Description;
 
             // The four buttons are addressed by hierarchy position. Reordering them in the scene
             // swaps their actions.
-            Button[] buttons = ClueMinPanel.GetComponentsInChildren<Button>();
+            Button[] buttons = ClueMinPanel.GetComponentsInChildren<Button>(true);
             //Acción del botón para ver la pista aumentada
             buttons[0].onClick.RemoveAllListeners();
             // Listeners are cleared first so that repeated calls do not stack handlers. The two
@@ -93,14 +93,14 @@ namespace CyveRo
                 CluePanel.SetActive(false);
             });
 
-            buttons[0].GetComponentInChildren<Text>().text = "Pista";
+            buttons[0].GetComponentInChildren<Text>(true).text = "Pista";
 
             //Cambio la acción del botón
             buttons[1].onClick.RemoveAllListeners();
             buttons[1].onClick.AddListener(() => {
                 ClueMaxPanel.SetActive(true);
             });
-            buttons[1].GetComponentInChildren<Text>().text = "Más información";
+            buttons[1].GetComponentInChildren<Text>(true).text = "Más información";
 
             // The scenes ILE, ILE_1 and ILE_2 exit to the main menu. Every other scene exits to
             // the map.
@@ -110,7 +110,7 @@ namespace CyveRo
                 buttons[2].onClick.AddListener(() => {
                     MenuCanvas.Instance.PlayLevel("MainMenu");
                 });
-                buttons[2].GetComponentInChildren<Text>().text = "Salir al menú";
+                buttons[2].GetComponentInChildren<Text>(true).text = "Salir al menú";
             }
             else
             {
@@ -119,7 +119,7 @@ namespace CyveRo
                 {
                     MenuCanvas.Instance.PlayLevel("Map");
                 });
-                buttons[2].GetComponentInChildren<Text>().text = "Salir al mapa";
+                buttons[2].GetComponentInChildren<Text>(true).text = "Salir al mapa";
             }
 
             // "Volver" hides the clue panel first and then reopens the puzzle.
@@ -133,7 +133,7 @@ namespace CyveRo
                 FindObjectOfType<Puzzle>().ShowPuzzle(true);
             });
 
-            buttons[3].GetComponentInChildren<Text>().text = "Volver";
+            buttons[3].GetComponentInChildren<Text>(true).text = "Volver";
 
             //Muestro el panel
             CluePanel.SetActive(true);

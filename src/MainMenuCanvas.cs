@@ -35,7 +35,7 @@ namespace CyveRo
         void Start()
         {
             //Referenciar los botones del menú principal
-            Text[] texts = Panels[0].GetComponentsInChildren<Text>();
+            Text[] texts = Panels[0].GetComponentsInChildren<Text>(true);
             // Labels are assigned by position, so MenuButtons needs at least as many entries as
             // this panel has Text components.
             for (int i = 0; i < texts.Length; i++)
@@ -44,7 +44,7 @@ namespace CyveRo
             }
 
             //Referenciar los botones de la reproducción
-            texts = Panels[3].GetComponentsInChildren<Text>();
+            texts = Panels[3].GetComponentsInChildren<Text>(true);
             for (int i = 0; i < texts.Length; i++)
             {
                 // Panel 3 reuses MenuButtons from index 0, so its labels repeat the first entries
@@ -75,7 +75,7 @@ namespace CyveRo
             // Otherwise panel 3 replaces panel 0.
             if (PlayerPrefs.GetInt("Level") == 0)
             {
-                Panels[0].GetComponentsInChildren<Button>()[1].gameObject.SetActive(false);
+                Panels[0].GetComponentsInChildren<Button>(true)[1].gameObject.SetActive(false);
                 Panels[0].SetActive(true);
             }
             else

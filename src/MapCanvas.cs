@@ -129,13 +129,13 @@ namespace CyveRo
             PlaceInfo place = TextsManager.Instance.Places[key];
 
             //Cambio la información del panel pequeño
-            Text[] texts = PlaceMinPanel.GetComponentsInChildren<Text>();
+            Text[] texts = PlaceMinPanel.GetComponentsInChildren<Text>(true);
             // Texts are addressed by hierarchy order: name, then address, then description in the
             // large panel.
             texts[0].text = place.Name;
 
             //Cambio la información del panel lateral grande
-            texts = PlaceMaxPanel.GetComponentsInChildren<Text>();
+            texts = PlaceMaxPanel.GetComponentsInChildren<Text>(true);
             texts[0].text = place.Name;
             texts[1].text = place.Address;
             texts[2].text = place.Description;

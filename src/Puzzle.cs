@@ -39,7 +39,7 @@ namespace CyveRo
                     ButtonShowPuzzle = transform.GetChild(i).gameObject;
             }
 
-            Button[] buttons = PuzzlePanel.GetComponentsInChildren<Button>();
+            Button[] buttons = PuzzlePanel.GetComponentsInChildren<Button>(true);
             //asocia los metodos a los botones del puzzle
             for (int b = 0; b < buttons.Length; b++)
             {
@@ -51,7 +51,7 @@ namespace CyveRo
             }
 
             //Busca la descripcion y colocala en el panel de puzzle
-            PuzzlePanel.GetComponentInChildren<Text>().text = TextsManager.Instance.Puzzles[NamePuzzle].Description.Replace("btn_check", "<quad class=\"btn_check\"/>").Replace("btn_in", "<quad class=\"btn_in\"/>").Replace("btn_out", "<quad class=\"btn_out\"/>");
+            PuzzlePanel.GetComponentInChildren<Text>(true).text = TextsManager.Instance.Puzzles[NamePuzzle].Description.Replace("btn_check", "<quad class=\"btn_check\"/>").Replace("btn_in", "<quad class=\"btn_in\"/>").Replace("btn_out", "<quad class=\"btn_out\"/>");
 
             //Busca los dialogos a mostrar
             DialogueCorrect = GameObject.Find("Dialogue_" + NamePuzzle + "_Correct").GetComponent<DialogueEvent>();

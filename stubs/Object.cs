@@ -69,25 +69,25 @@ namespace UnityEngine
 
         public T GetComponent<T>() where T : Component => components.OfType<T>().FirstOrDefault();
 
-        public T GetComponentInChildren<T>() where T : Component => GetComponentsInChildren<T>().FirstOrDefault();
+        public T GetComponentInChildren<T>(bool includeInactive = false) where T : Component => GetComponentsInChildren<T>(includeInactive).FirstOrDefault();
 
         /// <summary>
-        /// This object first, then its children depth-first in hierarchy order. The object itself is
-        /// always searched; below it, inactive objects are skipped with their children. Disabled
-        /// components are kept.
+        /// This object first, then its children depth-first in hierarchy order. Unless
+        /// includeInactive, objects that are not active in the hierarchy, this one too, are
+        /// skipped with their children. Disabled components are kept.
         /// </summary>
-        public T[] GetComponentsInChildren<T>() where T : Component
+        public T[] GetComponentsInChildren<T>(bool includeInactive = false) where T : Component
         {
             List<T> found = new List<T>();
-            Collect(this, found);
+            if (includeInactive || activeInHierarchy) Collect(this, found, includeInactive);
             return found.ToArray();
         }
 
-        static void Collect<T>(GameObject go, List<T> found)
+        static void Collect<T>(GameObject go, List<T> found, bool includeInactive)
         {
             found.AddRange(go.components.OfType<T>());
             foreach (Transform child in go.transform.children)
-                if (child.gameObject.activeSelf) Collect(child.gameObject, found);
+                if (includeInactive || child.gameObject.activeSelf) Collect(child.gameObject, found, includeInactive);
         }
 
         /// <summary>The first active object of that name.</summary>
@@ -105,8 +105,8 @@ namespace UnityEngine
 
         public bool CompareTag(string tag) => gameObject.tag == tag;
         public T GetComponent<T>() where T : Component => gameObject.GetComponent<T>();
-        public T GetComponentInChildren<T>() where T : Component => gameObject.GetComponentInChildren<T>();
-        public T[] GetComponentsInChildren<T>() where T : Component => gameObject.GetComponentsInChildren<T>();
+        public T GetComponentInChildren<T>(bool includeInactive = false) where T : Component => gameObject.GetComponentInChildren<T>(includeInactive);
+        public T[] GetComponentsInChildren<T>(bool includeInactive = false) where T : Component => gameObject.GetComponentsInChildren<T>(includeInactive);
     }
 
     /// <summary>Position without rotation or scale: position is the parent's plus localPosition.</summary>
