@@ -56,9 +56,9 @@ namespace CyveRo
             {
                 // A slot fails if it holds a sprite whose name differs from the solution at the
                 // same index, or if it is empty.
-                if (Info.Correction[i].GetComponent<SpriteRenderer>().sprite ? Info.Correction[i].GetComponent<SpriteRenderer>().sprite.name != Info.Solution[i] : false)
+                if (Info.Correction[i].sprite && Info.Correction[i].sprite.name != Info.Solution[i])
                     validation = false;
-                else if (!Info.Correction[i].GetComponent<SpriteRenderer>().sprite)
+                else if (!Info.Correction[i].sprite)
                     validation = false;
             }
 
