@@ -134,16 +134,16 @@ namespace CyveRo
             // GroupBy keeps groups in order of first appearance. For example, Order
             // ["cossio","ayuda","giner","cossio"] gives ["cossio","ayuda","giner"], and after
             // removing "ayuda" cossio fills slot 0 and giner slot 1.
-            List<string> firstElement = currentDialogue.Order.GroupBy(x => x).Select(grp => grp.FirstOrDefault()).ToList();
+            List<string> characters = currentDialogue.Order.GroupBy(x => x).Select(grp => grp.FirstOrDefault()).ToList();
             // "ayuda" never gets a portrait slot.
-            firstElement.Remove("ayuda");
+            characters.Remove("ayuda");
 
-            for (int i = 0; i < firstElement.Count; i++)
+            for (int i = 0; i < characters.Count; i++)
             {
                 CharactersImages[i].enabled = true;
                 // Here currentIndex is 0, so every portrait starts with the first line's
                 // expression. UpdateDialogue then resets them to Idle.
-                CharactersImages[i].sprite = CharacterSprite(firstElement[i], currentDialogue.Expressions[currentIndex]);
+                CharactersImages[i].sprite = CharacterSprite(characters[i], currentDialogue.Expressions[currentIndex]);
             }
 
             //Actualizar el diálogo
@@ -225,17 +225,17 @@ namespace CyveRo
             string currentCharacter = currentDialogue.Order[currentIndex];
 
             //Almaceno los personajes que están hablando
-            List<string> firstElement = currentDialogue.Order.GroupBy(x => x).Select(grp => grp.FirstOrDefault()).ToList();
+            List<string> characters = currentDialogue.Order.GroupBy(x => x).Select(grp => grp.FirstOrDefault()).ToList();
             // The speakers list is rebuilt for every line, so each portrait returns to Idle before
             // the current speaker gets its expression.
-            firstElement.Remove("ayuda");
+            characters.Remove("ayuda");
 
-            for (int i = 0; i < firstElement.Count; i++)
+            for (int i = 0; i < characters.Count; i++)
             {
                 CharactersImages[i].enabled = true;
                 // Sprites are named key_expression. The loop below recovers the key by splitting
                 // the sprite name at the first underscore, so character keys must not contain one.
-                CharactersImages[i].sprite = CharacterSprite(firstElement[i], "Idle");
+                CharactersImages[i].sprite = CharacterSprite(characters[i], "Idle");
             }
 
             //Si el personaje es "Ayuda"
