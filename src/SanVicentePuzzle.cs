@@ -139,18 +139,18 @@ namespace CyveRo
             {
                 // Selecting a kid turns every other kid off, so only one is highlighted and
                 // pending.
-                foreach (SanVicenteObject kids in Info.Kids)
+                foreach (SanVicenteObject kid in Info.Kids)
                 {
                     // busca la imagen seleccionada por el usuario
-                    if (kids.Object == go.gameObject)
+                    if (kid.Object == go.gameObject)
                     {
-                        kids.Object.GetComponent<SpriteRenderer>().sprite = kids.OnSprite;
-                        lastKid = kids;
+                        kid.Object.GetComponent<SpriteRenderer>().sprite = kid.OnSprite;
+                        lastKid = kid;
                     }
                     // si no es la imagen seleccionada se la deselecionas
                     else
                     {
-                        kids.Object.GetComponent<SpriteRenderer>().sprite = kids.OffSprite;
+                        kid.Object.GetComponent<SpriteRenderer>().sprite = kid.OffSprite;
                     }
                 }
             }

@@ -92,13 +92,13 @@ namespace CyveRo
                 {
                     if (s.name == possibility)
                     {
-                        SpriteRenderer sprites = col.GetComponent<SpriteRenderer>();
+                        SpriteRenderer slot = col.GetComponent<SpriteRenderer>();
                         // si la posibilidad tiene una imagen seleccionada
-                        if (sprites.sprite.name != "none")
+                        if (slot.sprite.name != "none")
                         {
                             // The text after the first underscore is taken as the ingredient
                             // object name, so ingredient names must contain no underscore.
-                            string sp = sprites.sprite.name.Split('_')[1];
+                            string sp = slot.sprite.name.Split('_')[1];
                             foreach (GameObject g in Info.Ingredients)
                             {
                                 if (g.name == sp)
@@ -108,7 +108,7 @@ namespace CyveRo
                                 }
                             }
                         }
-                        sprites.sprite = s;
+                        slot.sprite = s;
                         break;
                     }
                 }
@@ -122,11 +122,11 @@ namespace CyveRo
             {
                 foreach (GameObject gameObject in Info.Possibilities)
                 {
-                    SpriteRenderer sprite = gameObject.GetComponent<SpriteRenderer>();
+                    SpriteRenderer slot = gameObject.GetComponent<SpriteRenderer>();
                     // busca un posibilidad con una imagen seleccionada
-                    if (sprite.sprite.name != "none" && sprite.sprite.name == col.GetComponent<SpriteRenderer>().sprite.name)
+                    if (slot.sprite.name != "none" && slot.sprite.name == col.GetComponent<SpriteRenderer>().sprite.name)
                     {
-                        string sp = sprite.sprite.name.Split('_')[1];
+                        string sp = slot.sprite.name.Split('_')[1];
                         foreach (GameObject g in Info.Ingredients)
                         {
                             if (g.name == sp)
@@ -138,7 +138,7 @@ namespace CyveRo
 
                         // Index 7 of PossibilitiesSprites must be the empty slot sprite, named
                         // "none".
-                        sprite.sprite = Info.PossibilitiesSprites[7];
+                        slot.sprite = Info.PossibilitiesSprites[7];
                         break;
                     }
                 }
