@@ -39,32 +39,32 @@ namespace CyveRo
             xmlFile.LoadXml(file.text);
             System.Xml.XmlNodeList xmlContent = xmlFile.GetElementsByTagName("questions");
 
-            foreach (System.Xml.XmlNode mainNodes in xmlContent)
+            foreach (System.Xml.XmlNode mainNode in xmlContent)
             {
-                foreach (System.Xml.XmlNode stages in mainNodes.ChildNodes)
+                foreach (System.Xml.XmlNode stage in mainNode.ChildNodes)
                 {
-                    foreach (System.Xml.XmlNode element in stages.ChildNodes)
+                    foreach (System.Xml.XmlNode element in stage.ChildNodes)
                     {
                         string statement = string.Empty;
                         List<string> options = new List<string>();
                         // correct stays 0 if the element has no correct node; int.Parse throws on
                         // non-numeric text.
                         int correct = 0;
-                        foreach (System.Xml.XmlNode nodes in element.ChildNodes)
+                        foreach (System.Xml.XmlNode node in element.ChildNodes)
                         {
-                            if (nodes.Name.Equals("statement"))
-                                statement = nodes.InnerText;
-                            if (nodes.Name.Equals("option1") || nodes.Name.Equals("option2") || nodes.Name.Equals("option3") || nodes.Name.Equals("option4"))
-                                options.Add(nodes.InnerText);
-                            if (nodes.Name.Equals("correct"))
-                                correct = int.Parse(nodes.InnerText);
+                            if (node.Name.Equals("statement"))
+                                statement = node.InnerText;
+                            if (node.Name.Equals("option1") || node.Name.Equals("option2") || node.Name.Equals("option3") || node.Name.Equals("option4"))
+                                options.Add(node.InnerText);
+                            if (node.Name.Equals("correct"))
+                                correct = int.Parse(node.InnerText);
                         }
 
-                        if (stages.Name.Equals("grammar"))
+                        if (stage.Name.Equals("grammar"))
                             myQuestions[0].Add(new QuestionInfo(statement, options, correct));
-                        else if (stages.Name.Equals("vocabulary"))
+                        else if (stage.Name.Equals("vocabulary"))
                             myQuestions[1].Add(new QuestionInfo(statement, options, correct));
-                        else if (stages.Name.Equals("phrasal"))
+                        else if (stage.Name.Equals("phrasal"))
                             myQuestions[2].Add(new QuestionInfo(statement, options, correct));
 
                         // Stages with another name still land in the combined list.
